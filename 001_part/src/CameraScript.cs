@@ -4,6 +4,13 @@ using System.Collections;
 [System.Serializable]
 public partial class CameraScript : MonoBehaviour
 {
+    WebCamDevice[] devices;
+    string deviceName;
+    WebCamTexture wct;
+    public Color32[] data;
+    public string resultString;
+    public bool update;
+
     public IEnumerator Start()
     {
     // Waits for the user to answer the camera prompt before the result is checked below.
