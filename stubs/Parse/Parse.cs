@@ -18,7 +18,6 @@ namespace Parse
 
         public object this[string key]
         {
-            get => values[key];
             set => values[key] = value;
         }
 
