@@ -23,12 +23,12 @@ public class GameTests
         World.Frames(1);
         var camera = World.Get<CameraScript>("Camera");
         Assert.Equal("no problems", camera.resultString);
-        Assert.Equal(640 * 360, camera.data.Length);
         Assert.IsType<WebCamTexture>(World.Get<Renderer>("Camera").material.mainTexture);
 
         WebCamTexture.TakePicture(Enumerable.Repeat(new Color32 { r = 7 }, 640 * 360).ToArray());
         World.Frames(1);
         Assert.True(camera.update);
+        Assert.Equal(640 * 360, camera.data.Length);
         Assert.Equal(7, camera.data[0].r);
         World.Frames(1);
         Assert.False(camera.update);

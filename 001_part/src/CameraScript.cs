@@ -42,6 +42,11 @@ public partial class CameraScript : MonoBehaviour
             {
               // update marks whether data holds a new camera frame this Unity frame.
               update = true;
+              // The texture reports its real size only once the camera's first frame has come.
+              if(data.Length != wct.width*wct.height)
+              {
+                data = new Color32[wct.width*wct.height];
+              }
               wct.GetPixels32(data);
             }
             else

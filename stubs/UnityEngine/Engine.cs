@@ -168,21 +168,29 @@ namespace UnityEngine
         public static WebCamDevice[] devices = new WebCamDevice[0];
         static Color32[] picture;
         static int pictureFrame = -1;
-        bool playing;
+        readonly int requestedWidth, requestedHeight;
+        int playFrame = int.MaxValue;
 
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
         {
-            width = requestedWidth;
-            height = requestedHeight;
+            this.requestedWidth = requestedWidth;
+            this.requestedHeight = requestedHeight;
         }
 
-        public int width { get; }
-        public int height { get; }
-        public bool didUpdateThisFrame => playing && pictureFrame == Engine.frame - 1;
+        // As in Unity, the texture is 16 by 16 until the camera's first picture after Play comes.
+        bool started => playFrame <= pictureFrame && pictureFrame < Engine.frame;
+        public int width => started ? requestedWidth : 16;
+        public int height => started ? requestedHeight : 16;
+        public bool didUpdateThisFrame => started && pictureFrame == Engine.frame - 1;
 
-        public void Play() => playing = true;
+        public void Play() => playFrame = Engine.frame;
 
-        public void GetPixels32(Color32[] colors) => Array.Copy(picture, colors, Math.Min(picture.Length, colors.Length));
+        public void GetPixels32(Color32[] colors)
+        {
+            if (colors.Length < width * height)
+                throw new ArgumentException("The array is smaller than the texture.");
+            Array.Copy(picture, colors, Math.Min(picture.Length, colors.Length));
+        }
 
         public static void TakePicture(Color32[] pixels)
         {
