@@ -58,10 +58,17 @@ public class GameTests
     [Fact]
     public void PromotionMessageShowsTheCurrentOne()
     {
+        // With no row for today, the saved message stays.
+        PlayerPrefs.SetString("Message", "Saved sale");
         Message("Last week's sale", -7, -1);
+        World.Load("home");
+        World.Frames(2);
+        Assert.Equal("Saved sale", World.Get<Text>("Message").text);
+        Assert.Equal("Saved sale", PlayerPrefs.GetString("Message"));
+
         Message("Eggs on sale", -1, 1);
         World.Load("home");
-        World.Until(() => World.Get<Text>("Message").text != "");
+        World.Until(() => World.Get<Text>("Message").text == "Eggs on sale");
         Assert.Equal("Eggs on sale", World.Get<Text>("Message").text);
         Assert.Equal("Eggs on sale", PlayerPrefs.GetString("Message"));
     }

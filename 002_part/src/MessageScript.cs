@@ -15,6 +15,8 @@ public class MessageScript : MonoBehaviour
 	/// </summary>
 	void Start()
     {
+        // The saved text stays until the query below brings a current one.
+        _message = PlayerPrefs.GetString("Message");
         GetPromotionInfo();
         GetComponent<Text>().text = PlayerPrefs.GetString("Message");
 	}
