@@ -127,8 +127,8 @@ public class SubmissionManagerScript : MonoBehaviour
             if (CrediCardValidator.IsValid(cardNumber))
             {
                 cardNumberField.image.enabled = false;
+                return true;
             }
-            return true;
 
         }
         if (cardNumber.Length == 10)
