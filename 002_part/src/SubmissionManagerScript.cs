@@ -25,6 +25,7 @@ public class SubmissionManagerScript : MonoBehaviour
     private int numberOfEntries;
     private bool exists;
     private ParseObject existingObject;
+    private Task entryInfo;
 
     private bool disableCardNrConversion;
 
@@ -178,7 +179,7 @@ public class SubmissionManagerScript : MonoBehaviour
         var query = ParseObject.GetQuery("Entries")
                    .WhereEqualTo("EmailAddress", emailAddress);
 
-        query.FirstAsync().ContinueWith(task =>
+        entryInfo = query.FirstAsync().ContinueWith(task =>
         {
             ParseObject obj = task.Result;
             exists = true;
@@ -190,14 +191,29 @@ public class SubmissionManagerScript : MonoBehaviour
     IEnumerator AddEntries()
     {
         yield return new WaitForSeconds(10);
+        // exists and existingObject are read only once the lookup has finished.
+        while (!entryInfo.IsCompleted)
+        {
+            yield return null;
+        }
 
         if (exists)
         {
             int updatedEntries = existingObject.Get<int>("Amount") + numberOfEntries;
             existingObject["Amount"] = updatedEntries;
-            existingObject.SaveAsync();
-            Debug.Log("Updated existing submission");
+            Task saveTask = existingObject.SaveAsync();
+            while (!saveTask.IsCompleted)
+            {
+                yield return null;
+            }
             spinner.enabled = false;
+            if (saveTask.IsFaulted)
+            {
+                inputObject.SetActive(false);
+                noInternetObject.SetActive(true);
+                yield break;
+            }
+            Debug.Log("Updated existing submission");
             SuccessScreen();
         }
         else
@@ -209,8 +225,18 @@ public class SubmissionManagerScript : MonoBehaviour
             entry["EmailAddress"] = emailAddress;
             // save all changes to object
             Task saveTask = entry.SaveAsync();
-            Debug.Log("Created new submission");
+            while (!saveTask.IsCompleted)
+            {
+                yield return null;
+            }
             spinner.enabled = false;
+            if (saveTask.IsFaulted)
+            {
+                inputObject.SetActive(false);
+                noInternetObject.SetActive(true);
+                yield break;
+            }
+            Debug.Log("Created new submission");
             SuccessScreen();
 
         }
