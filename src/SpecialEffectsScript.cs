@@ -68,12 +68,12 @@ public class SpecialEffectsScript : MonoBehaviour
 
     }
 
-    IEnumerator RemoveNumber(GameObject temp)
+    IEnumerator RemoveNumber(GameObject smashInstance)
     {
         yield return new WaitForSeconds(0.3f);
-        if (temp)
+        if (smashInstance)
         {
-            temp.GetComponentInChildren<SpriteRenderer>().enabled = false;
+            smashInstance.GetComponentInChildren<SpriteRenderer>().enabled = false;
         }
     }
 

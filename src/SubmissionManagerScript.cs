@@ -27,7 +27,7 @@ public class SubmissionManagerScript : MonoBehaviour
     private ParseObject existingObject;
     private Task entryInfo;
 
-    private bool disableCardNrConversion;
+    private bool editingCardNumber;
 
     // Use this for initialization
     void Awake()
@@ -51,14 +51,14 @@ public class SubmissionManagerScript : MonoBehaviour
 
         if (cardNumberField.isFocused)
         {
-            disableCardNrConversion = true;
+            editingCardNumber = true;
         }
         if (emailAddressField.isFocused)
         {
-            disableCardNrConversion = false;
+            editingCardNumber = false;
         }
 
-        if (disableCardNrConversion)
+        if (editingCardNumber)
         {
             if (Int64.TryParse(cardNumberField.text, out tryOut) || cardNumberField.text.Length == 0)
             {

@@ -17,7 +17,7 @@ public class TutorialScript : MonoBehaviour
     public Text heading;
     public Text description;
     public Image image;
-    int k = 0;
+    int currentPage = 0;
     public Button leftButton, rightButton;
     public GameObject tutorialGameObject;
     PauseButtonScript pause;
@@ -54,11 +54,11 @@ public class TutorialScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        heading.text = tutorials[k].heading;
-        description.text = tutorials[k].description;
-        image.sprite = tutorials[k].image;
+        heading.text = tutorials[currentPage].heading;
+        description.text = tutorials[currentPage].description;
+        image.sprite = tutorials[currentPage].image;
 
-        if (k == 0)
+        if (currentPage == 0)
         {
             leftButton.interactable = false;
         }
@@ -67,7 +67,7 @@ public class TutorialScript : MonoBehaviour
             leftButton.interactable = true;
         }
 
-        if (k == tutorials.Count - 1)
+        if (currentPage == tutorials.Count - 1)
         {
             rightButton.interactable = false;
         }
@@ -80,13 +80,13 @@ public class TutorialScript : MonoBehaviour
     public void Left()
     {
         SFX.ButtonClickSound();
-        k--;
+        currentPage--;
     }
 
     public void Right()
     {
         SFX.ButtonClickSound();
-        k++;
+        currentPage++;
     }
 
     public void Play()
