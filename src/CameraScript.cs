@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public partial class CameraScript : MonoBehaviour
+public class CameraScript : MonoBehaviour
 {
     WebCamDevice[] devices;
     string deviceName;
